@@ -12,6 +12,9 @@ namespace External.LocalMachine
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
+    public enum eAppType { UnKnown, Learn, Trivia, Riddle }
+    public enum eSendErr { On, Off }
+
     public static class CDefine
     {
         public static bool bGoodResolution = false;

@@ -13,6 +13,14 @@ using System;
 namespace External.LocalMachine
 {
     /// <summary>
+    /// GDI object types that GetCurrentObject takes.
+    /// </summary>
+    public enum ObjectType
+    {
+        OBJ_BITMAP = 7
+    }
+
+    /// <summary>
     /// A sealed class holding only static members; it keeps no state between captures.
     /// </summary>
     public sealed class CDeskTopCapture
