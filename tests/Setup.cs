@@ -41,7 +41,9 @@ namespace Tests
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     lsSeen.Add(Texts(form));
-                    form.DialogResult = result;
+                    Button button = Buttons(form).FirstOrDefault(b => b.DialogResult == result);
+                    if (button != null) button.PerformClick();
+                    else form.DialogResult = result;
                 }
             };
             timer.Start();
@@ -50,8 +52,16 @@ namespace Tests
             return lsSeen;
         }
 
+        private static IEnumerable<Button> Buttons(Control control)
+        {
+            return control.Controls.OfType<Button>().Concat(control.Controls.Cast<Control>().SelectMany(Buttons));
+        }
+
         private static string Texts(Control control)
         {
+            // Mono's MessageBox draws its text itself and keeps it in msgbox_text.
+            var msgbox_text = control.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (msgbox_text != null) return control.Text + "|" + msgbox_text.GetValue(control);
             return control.Text + "|" + string.Join("|", control.Controls.Cast<Control>().Select(Texts));
         }
 
