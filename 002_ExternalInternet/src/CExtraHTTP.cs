@@ -67,6 +67,7 @@ namespace External.Internet
 				StreamReader objStreamReader = new StreamReader(objResponseStream);
 				String strResult;
 				strResult = objStreamReader.ReadToEnd().ToString();
+				objResponse.Close();
 				return strResult;
 			}
 			catch (Exception exc)
@@ -108,7 +109,9 @@ namespace External.Internet
             Stream objResponseStream = objResponse.GetResponseStream();
             StreamReader objStreamReader = new StreamReader(objResponseStream);
             
-            return objStreamReader.ReadToEnd();
+            string strResult = objStreamReader.ReadToEnd();
+            objResponse.Close();
+            return strResult;
         }
 
 
