@@ -93,8 +93,9 @@ namespace Tests
             string sLog = Path.Combine(CDefine.CommonApplicationData, "Log.txt");
             int iBefore = File.ReadAllText(sLog).Length;
             CExtraInternat.OpenUrl("http://127.0.0.1:8765/open");
-            for (int i = 0; i < 50 && File.ReadAllText(sLog).Length == iBefore; i++) Thread.Sleep(100);
-            Assert.Contains("Win32Exception", File.ReadAllText(sLog).Substring(iBefore));
+            Func<bool> logged = () => { string sText = File.ReadAllText(sLog); return sText.Length > iBefore && sText.Substring(iBefore).Contains("Win32Exception"); };
+            for (int i = 0; i < 50 && !logged(); i++) Thread.Sleep(100);
+            Assert.True(logged());
         }
 
         [Fact]
