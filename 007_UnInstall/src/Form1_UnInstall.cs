@@ -191,7 +191,7 @@ namespace UnInstall
                     // files.
                     File.SetAttributes(s, FileAttributes.Normal);
                     File.Delete(s);
-                    richTextBox1.Text += "* Delete file : " + s + Environment.NewLine;
+                    richTextBox1.Invoke((MethodInvoker)delegate { richTextBox1.Text += "* Delete file : " + s + Environment.NewLine; });
                 }
                 catch (Exception e)
                 {
@@ -212,7 +212,7 @@ namespace UnInstall
                     // Non-recursive delete, so a folder still holding an undeleted file throws and
                     // stays in place.
                     Directory.Delete(sPath);
-                    richTextBox1.Text += "*** Delete Dir : " + sPath + Environment.NewLine;
+                    richTextBox1.Invoke((MethodInvoker)delegate { richTextBox1.Text += "*** Delete Dir : " + sPath + Environment.NewLine; });
                 }
                 catch (Exception e)
                 {
