@@ -14,7 +14,7 @@ namespace External.Utile
         private Label label_msg;
         private FlowLayoutPanel panel_buttons;
 
-        public Form_MsgBox(CMsgBox msgBox)
+        private Form_MsgBox(CMsgBox msgBox)
         {
             this.InitializeComponent();
             this.Text = msgBox.caption;
@@ -59,17 +59,17 @@ namespace External.Utile
         {
             return Show(new CMsgBox(caption, text, MessageBoxButtons.YesNo, eLanguage.Hebrew));
         }
+        #endregion
 
-        public static DialogResult Show(CMsgBox msgBox)
+        #region not public
+        private static DialogResult Show(CMsgBox msgBox)
         {
             using (Form_MsgBox form = new Form_MsgBox(msgBox))
             {
                 return form.ShowDialog();
             }
         }
-        #endregion
 
-        #region not public
         private void AddButton(string sText, DialogResult result)
         {
             Button button = new Button();
