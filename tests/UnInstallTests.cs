@@ -49,8 +49,10 @@ namespace Tests
                 if (bConfirm)
                     Click("OK");
                 else
+                {
                     Click("יציאה");
-                Assert.True(app.WaitForExit(bConfirm ? 1000 : 20000) || bConfirm);
+                    Assert.True(app.WaitForExit(20000));
+                }
                 Assert.Equal(!bConfirm, Directory.Exists(sCourse));
                 Assert.Equal(!bConfirm, File.Exists(Path.Combine(sCourse, "lesson.txt")));
             }
