@@ -30,7 +30,7 @@ void *GetCurrentObject(void *hdc, unsigned short objectType)
         pixels = malloc((size_t)attributes.width * attributes.height * 4);
         for (y = 0; y < attributes.height; y++)
             for (x = 0; x < attributes.width; x++)
-                pixels[y * attributes.width + x] = (unsigned int)XGetPixel(image, x, y);
+                pixels[y * attributes.width + x] = (unsigned int)XGetPixel(image, x, y) | 0xFF000000u; /* opaque, as on Windows */
         GdipCreateBitmapFromScan0(attributes.width, attributes.height, attributes.width * 4, PixelFormat32bppRGB, (unsigned char *)pixels, &bitmap);
         XDestroyImage(image);
     }

@@ -118,6 +118,9 @@ namespace Tests
                 {
                     Assert.Equal(Screen.PrimaryScreen.Bounds.Size, bitmap.Size);
                     Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), bitmap.GetPixel(center.X, center.Y).ToArgb());
+                    string sPng = Path.Combine(Setup.TempDir(), "capture.png");
+                    bitmap.Save(sPng, System.Drawing.Imaging.ImageFormat.Png);
+                    using (var saved = new Bitmap(sPng)) Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), saved.GetPixel(center.X, center.Y).ToArgb());
                 }
             }
         }
