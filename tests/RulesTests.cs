@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Windows.Forms;
+using System.Xml;
 using External.Passwords;
 using External.Utile;
 using Xunit;
@@ -35,6 +36,9 @@ namespace Tests
             digit = new CFindLastDigit { Id = 12345678 };
             digit.generateDigit();
             Assert.Equal(2, digit.Digit);
+            digit.Id = 1;
+            digit.generateDigit();
+            Assert.Equal(8, digit.Digit);
             digit = new CFindLastDigit { Id = 0 };
             digit.generateDigit();
             Assert.Equal(0, digit.Digit);
@@ -67,6 +71,19 @@ namespace Tests
             CExtraString.Copy(sc, out arr);
             Assert.Equal(new[] { "a", "b" }, arr);
             Assert.Equal("Hello", CExtraString.Rtf2Txt(@"{\rtf1\ansi Hello}").Trim());
+        }
+
+        [Fact]
+        public void XmlSendSms_KeepsEachValueAsText()
+        {
+            Type type = typeof(CExtraString).Assembly.GetType("External.Utile.CXMLSendSMS");
+            object sms = Activator.CreateInstance(type, "R&D", "<pass>");
+            type.GetMethod("AddReciver", new[] { typeof(string) }).Invoke(sms, new object[] { "050&1" });
+            var doc = new XmlDocument();
+            doc.LoadXml((string)type.GetMethod("BuildListForSend").Invoke(sms, null));
+            Assert.Equal("R&D", doc.SelectSingleNode("//USERNAME").InnerText);
+            Assert.Equal("<pass>", doc.SelectSingleNode("//PASSWORD").InnerText);
+            Assert.Equal("050&1", doc.SelectSingleNode("//MOBILE_NUMBER").InnerText);
         }
 
         [Fact]

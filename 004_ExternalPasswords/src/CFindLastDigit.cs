@@ -16,6 +16,7 @@ namespace External.Passwords
 
         public void generateDigit()
         {
+            sum = 0;
             // Math.Pow(100, i)/10 picks the digits at 10^7, 10^5, 10^3 and 10^1, which are added
             // as they are; the digits at 10^6, 10^4, 10^2 and 10^0 are doubled.
             for (int i = 4; i >= 1; i--)

@@ -63,9 +63,11 @@ namespace External.Utile
 
         public static string Rtf2Txt(string sRtf)
         {
-            RichTextBox rtb = new RichTextBox();
-            rtb.Rtf = sRtf;
-            return rtb.Text;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+                rtb.Rtf = sRtf;
+                return rtb.Text;
+            }
         }
     }
 }

@@ -17,11 +17,11 @@ namespace External.Utile
             doc.AppendChild(rootElem);
 
             nodeElem = doc.CreateElement("USERNAME");
-            nodeElem.InnerXml = sUser;
+            nodeElem.InnerText = sUser;
             rootElem.AppendChild(nodeElem);
             
             nodeElem = doc.CreateElement("PASSWORD");
-            nodeElem.InnerXml = sPass;
+            nodeElem.InnerText = sPass;
             rootElem.AppendChild(nodeElem);
             
             numlistElem = doc.CreateElement("MOBILE_LIST");
@@ -30,7 +30,7 @@ namespace External.Utile
         public void SetSenderNumber(string sSenderPrefix, string sSenderSuffix)
         {
             nodeElem = doc.CreateElement("SENDER_PREFIX");
-            nodeElem.InnerXml = sSenderPrefix;
+            nodeElem.InnerText = sSenderPrefix;
             rootElem.AppendChild(nodeElem);
 
             nodeElem = doc.CreateElement("SENDER_SUFFIX");
@@ -43,7 +43,7 @@ namespace External.Utile
         public void SetGeneralSMS(string sMSG, string sLanguage)
         {
             nodeElem = doc.CreateElement("MSGLNG");
-            nodeElem.InnerXml = sLanguage;
+            nodeElem.InnerText = sLanguage;
             rootElem.AppendChild(nodeElem);
 
             nodeElem = doc.CreateElement("MSG");
@@ -59,7 +59,7 @@ namespace External.Utile
             XmlAttr = doc.CreateAttribute("PerSMSPrefix");
             XmlAttr.Value = sMobileMSG;
             nodeElem.Attributes.Append(XmlAttr);
-            nodeElem.InnerXml = sMobileNumber;
+            nodeElem.InnerText = sMobileNumber;
             numlistElem.AppendChild(nodeElem);
         }
 
@@ -69,7 +69,7 @@ namespace External.Utile
             XmlAttr = doc.CreateAttribute("PerSMSPrefix");
             XmlAttr.Value = "";
             nodeElem.Attributes.Append(XmlAttr);
-            nodeElem.InnerXml = sMobileNumber;
+            nodeElem.InnerText = sMobileNumber;
             numlistElem.AppendChild(nodeElem);
         }
 
