@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using External;
 using External.LocalMachine;
 using Xunit;
@@ -73,6 +74,9 @@ namespace Tests
             CExtraSound.Vol = true;
             Assert.Equal(2, Played().Length);
             CExtraSound.PlaySound("NoSuchSound");
+            XmlNode sounds = CDefine.XmlEnglishSettings.xmlDoc.DocumentElement["Sounds"];
+            sounds.AppendChild(sounds.OwnerDocument.CreateElement("Nested")).AppendChild(sounds.OwnerDocument.CreateElement("File"));
+            CExtraSound.PlaySound("Nested");
             Assert.Equal(2, Played().Length);
             Assert.Contains("cant find Sound: NoSuchSound", File.ReadAllText(Path.Combine(CDefine.CommonApplicationData, "Log.txt")));
 

@@ -125,7 +125,7 @@ namespace External
             string sPath;
             sPath = GetSoundFullName(sSoundName);
             // 3th, check that we have path from XML
-            if (sPath.Equals(string.Empty))
+            if (sPath == null || sPath.Equals(string.Empty))
                 return;
             //4,  check that we have this sound file
             if (!File.Exists(sPath))
