@@ -50,10 +50,12 @@ namespace Tests
             Assert.False(xml.Save());
             xml.ChangedNodeById("A", "B", "new");
             xml.ChangedNodeById("A", "Z", "added", true);
+            xml.ChangedNodeById("A", "Y", "R&D <1>", true);
             Assert.True(xml.Save());
             var again = new _CXML(sPath);
             Assert.Equal("new", again.GetValByNode("A", "B"));
             Assert.Equal("added", again.GetValByNode("A", "Z"));
+            Assert.Equal("R&D <1>", again.GetValByNode("A", "Y"));
 
             var empty = new _CXML("Root", null);
             Assert.Equal("<?xml version=\"1.0\" encoding=\"windows-1255\"?><Root />", empty.XmlDoc.InnerXml);
@@ -117,6 +119,12 @@ namespace Tests
             Assert.True(CExtraData.WriteFile(sPath, "new"));
             Assert.Equal("new", CExtraData.ReadFile(sPath));
             Assert.False(CExtraData.WriteFile(Path.Combine(sPath, "no", "x.txt"), "x"));
+            string sLog = Path.Combine(CDefine.CommonApplicationData, "Log.txt");
+            File.AppendAllText(sLog, "");
+            File.Move(sLog, sLog + ".keep");
+            Directory.CreateDirectory(sLog);
+            try { Assert.False(CExtraData.WriteFile(Path.Combine(sPath, "no", "x.txt"), "x")); }
+            finally { Directory.Delete(sLog); File.Move(sLog + ".keep", sLog); }
         }
 
         [Fact]

@@ -78,6 +78,8 @@ namespace Tests
             File.WriteAllText(Path.Combine(sLesson, "Sub", "b.txt"), "b");
             File.WriteAllText(Path.Combine(sLesson, "desktop.ini"), "ini");
             Zip.ZipFiles(sLesson, "lesson.zip", sPassword);
+            File.WriteAllText(Path.Combine(sLesson, "a.txt"), "a");
+            Zip.ZipFiles(sLesson, "lesson.zip", sPassword);
             string sZip = Path.Combine(sLesson, "lesson.zip");
             using (var zip = new ZipFile(sZip))
                 Assert.Equal(new[] { "Lesson/Sub/b.txt", "Lesson/a.txt", "Lesson/desktop.ini" }, zip.Cast<ZipEntry>().Select(e => e.Name.Replace('\\', '/')).OrderBy(n => n, StringComparer.Ordinal));
@@ -128,7 +130,9 @@ namespace Tests
             Assert.False(CComputer.FindAndKillProcess(sName));
 
             Assert.Equal("hello\n", CCommandLine.RunCommand("echo", "hello"));
-            Assert.Equal(string.Empty, CCommandLine.RunCommand("echo", "hello", false));
+            Assert.Equal(string.Empty, CCommandLine.RunCommand("sh", "-c \"head -c 200000 /dev/zero; touch " + Path.Combine(sDir, "done") + "\"", false));
+            for (int i = 0; i < 50 && !File.Exists(Path.Combine(sDir, "done")); i++) Thread.Sleep(100);
+            Assert.True(File.Exists(Path.Combine(sDir, "done")));
             Assert.Contains("ERROR  674557", Assert.Single(Setup.Answer(DialogResult.OK, () => Assert.Equal(string.Empty, CCommandLine.RunCommand(Path.Combine(sDir, "none"), "")))));
         }
 

@@ -41,9 +41,8 @@ namespace External
             {
                 CDefine.bGoodResolution = true;
             }
-            // A screen exactly 768 high or exactly 1024 wide returns here, so a 1024 by 600 screen
-            // never reads the setting.
-            if ((this.OldHeight == 0x300) || (this.OldWidth == 0x400))
+            // A screen of exactly 1024 by 768 returns here without reading the setting.
+            if ((this.OldHeight == 0x300) && (this.OldWidth == 0x400))
             {
                 return false;
             }

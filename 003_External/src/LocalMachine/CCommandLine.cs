@@ -35,8 +35,9 @@ namespace External.LocalMachine
                 process.Start();
                 if (!bWaitForExit)
                 {
-                    // Without waiting, the empty string comes back at once and the redirected
-                    // output is never read.
+                    // Without waiting, the empty string comes back at once; the redirected output
+                    // is still read, and dropped, so a child that fills the pipe is not blocked.
+                    process.BeginOutputReadLine();
                     return str;
                 }
                 // Output is read to the end before WaitForExit, so a child that fills the pipe

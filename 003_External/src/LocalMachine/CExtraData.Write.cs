@@ -18,13 +18,11 @@ namespace External.LocalMachine
 
             // A missing file gives an empty string rather than an exception.
             if (!File.Exists(sFileName)) return string.Empty;
-            var fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read);
-            var sr = new StreamReader(fs, Encoding.Default);
-
-            string sText = sr.ReadToEnd();
-            sr.Close();
-            fs.Close();
-            return sText;
+            using (var fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read))
+            using (var sr = new StreamReader(fs, Encoding.Default))
+            {
+                return sr.ReadToEnd();
+            }
         }
 
         public static bool WriteFile(string sFileName, string sText)
@@ -50,13 +48,11 @@ namespace External.LocalMachine
                     Text = ReadFile(FileName) + Text;
                 }
                 // ReSharper disable once UseObjectOrCollectionInitializer
-                var fs = new FileStream(FileName, FileMode.Create, FileAccess.ReadWrite);
-
-                var sw = new StreamWriter(fs, encod);
-
-                sw.Write(Text);
-                sw.Close();
-                fs.Close();
+                using (var fs = new FileStream(FileName, FileMode.Create, FileAccess.ReadWrite))
+                using (var sw = new StreamWriter(fs, encod))
+                {
+                    sw.Write(Text);
+                }
             }
             catch (Exception e)
             {
@@ -102,7 +98,10 @@ namespace External.LocalMachine
             sText += "- - - - - - - - - - - - - - - - - -";
             sText += Environment.NewLine;
             sText += sLog + Environment.NewLine;
-            WriteFile(pathFileName, sText,true);
+            // Appended directly, not through WriteFile: a log that cannot be written would
+            // otherwise be logged again through WriteFile, without end.
+            try { File.AppendAllText(pathFileName, sText, Encoding.Default); }
+            catch (Exception) { }
             if (CDefine.bShowErr && bShowErr)
             {
                 var window = new Form_ErrMsg(sText);

@@ -109,7 +109,7 @@ namespace External.LocalMachine
                     bEncoded = true;
                 }
                 doc.LoadXml(sXmlText);
-                sOldInnerXml = xmlDoc.InnerXml;
+                sOldInnerXml = doc.InnerXml;
                 // The cache holds the text after ReTranslate, so a cache hit never needs to decode
                 // again. Add cannot meet a duplicate key here, because this branch runs only when
                 // the key is absent.
@@ -372,10 +372,10 @@ namespace External.LocalMachine
                     return;
                 }
             }
-            // When no child matches, the new element is appended as raw markup and the whole
-            // InnerXml is parsed again. The tag must be a valid XML name and the value must not
-            // contain markup characters such as '<' or '&', or the parse throws.
-            node.InnerXml += "<" + sTagName + ">" + name + "</" + sTagName + ">";
+            // When no child matches, the new element is appended as markup and the whole
+            // InnerXml is parsed again. The value is escaped, so '<' or '&' stay text; the tag
+            // must be a valid XML name, or the parse throws.
+            node.InnerXml += "<" + sTagName + ">" + System.Security.SecurityElement.Escape(name) + "</" + sTagName + ">";
         }
         #endregion
         #endregion

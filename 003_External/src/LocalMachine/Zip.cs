@@ -23,9 +23,11 @@ namespace External.LocalMachine
         /// <param name="outputPathAndFile">New File</param>
         public static void ZipFiles(string inputFolderPath, string outputPathAndFile, string password)
         {
-            // The file list is built before the archive file is created, so the archive never
-            // lists itself, even though it is written inside the folder.
+            // The file list is built before the archive file is created, and an archive of the
+            // same name left by an earlier run is taken out of it, so the archive never lists
+            // itself, even though it is written inside the folder.
             var names = GenerateFileList(inputFolderPath); //generate file list
+            names.Remove(Path.Combine(inputFolderPath, outputPathAndFile));
             // For example, with "C:\Data\Lesson" the parent "C:\Data" has 7 characters; the added
             // 1 makes 8, so "C:\Data\Lesson\a.txt" becomes the entry "Lesson\a.txt".
             int trimLength = Directory.GetParent(inputFolderPath).ToString().Length;
@@ -56,6 +58,7 @@ namespace External.LocalMachine
                     // grows with the largest file.
                     var buffer = new byte[fileStreamIn.Length];
                     fileStreamIn.Read(buffer, 0, buffer.Length);
+                    fileStreamIn.Close();
                     zipStream.Write(buffer, 0, buffer.Length);  //archived into zips
                 }
             }
