@@ -160,6 +160,8 @@ namespace Tests
             Assert.NotEqual("ok", CExtraFtp.DownloadFile("ftp://english:english@127.0.0.1:2121/Up/none.txt", sDest));
             ftp.DeleteFTP("Up/lesson.txt");
             Assert.Equal(new[] { "renamed.txt" }, ftp.GetFileList("Up").Select(Path.GetFileName));
+            ftp.DeleteFTP("Up/renamed.txt");
+            Assert.Empty(ftp.GetFileList("Up"));
             Assert.Null(ftp.GetFileList("NoSuchFolder"));
         }
     }

@@ -276,10 +276,11 @@ namespace External.Internet
                     line = reader.ReadLine();
                     
                 }
-                result.Remove(result.ToString().LastIndexOf('\n'), 1); //remove the last line break
+                if (result.Length > 0) result.Remove(result.ToString().LastIndexOf('\n'), 1); //remove the last line break
                 reader.Close();
                 response.Close();
 
+                if (result.Length == 0) return new string[0]; //an empty folder
                 return result.ToString().Split('\n');
 
             }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Text;
+using External.LocalMachine;
 
 namespace External.Internet
 
@@ -72,7 +73,7 @@ namespace External.Internet
 			}
 			catch (Exception exc)
 			{
-
+				CExtraData.LogExceptionWriter(exc, false);
 			}
 			return string.Empty;
         }
