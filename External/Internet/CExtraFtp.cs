@@ -15,7 +15,7 @@ namespace External.Internet
         public void UploadFile(string filename)
         {
             
-            this.UploadFile(filename, ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpWinManagerServerFolder"));
+            this.UploadFile(filename, CDefine.XmlSettings.GetValByNode("Ftp", "ftpWinManagerServerFolder"));
         }
 
 
@@ -32,13 +32,13 @@ namespace External.Internet
         {
             FileInfo ObjFile = new FileInfo(fileSourcePath);
 
-            string sURI = "ftp://" + ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpServerIP") + "/" + folderDest +
+            string sURI = "ftp://" + CDefine.XmlSettings.GetValByNode("Ftp", "ftpServerIP") + "/" + folderDest +
                 "/" + ObjFile.Name;
 
             FtpWebRequest ObjFTP = (FtpWebRequest)FtpWebRequest.Create(new System.Uri(sURI));
 
-            ObjFTP.Credentials = new NetworkCredential(((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpUserID"),
-                ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpPassword"));
+            ObjFTP.Credentials = new NetworkCredential(CDefine.XmlSettings.GetValByNode("Ftp", "ftpUserID"),
+                CDefine.XmlSettings.GetValByNode("Ftp", "ftpPassword"));
             
             ObjFTP.KeepAlive = false;
 
@@ -88,12 +88,12 @@ namespace External.Internet
         {
             FileInfo ObjFile = new FileInfo(fileSourcePath);
 
-            string sURI = "ftp://" + ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpServerIP") + "/" + fileDestPath;
+            string sURI = "ftp://" + CDefine.XmlSettings.GetValByNode("Ftp", "ftpServerIP") + "/" + fileDestPath;
             
             FtpWebRequest ObjFTP = (FtpWebRequest)FtpWebRequest.Create(new System.Uri(sURI));
 
-            ObjFTP.Credentials = new NetworkCredential(((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpUserID"),
-                ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpPassword"));
+            ObjFTP.Credentials = new NetworkCredential(CDefine.XmlSettings.GetValByNode("Ftp", "ftpUserID"),
+                CDefine.XmlSettings.GetValByNode("Ftp", "ftpPassword"));
             
             ObjFTP.KeepAlive = false;
 
@@ -172,12 +172,12 @@ namespace External.Internet
             {
                 FtpWebRequest reqFTP;
 
-                    reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpServerIP") + "/" + dirName));
+                    reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + CDefine.XmlSettings.GetValByNode("Ftp", "ftpServerIP") + "/" + dirName));
                 reqFTP.Method = WebRequestMethods.Ftp.MakeDirectory;
 
                     reqFTP.UseBinary = true;
 
-                    reqFTP.Credentials = new NetworkCredential(((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpUserID"), ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpPassword"));
+                    reqFTP.Credentials = new NetworkCredential(CDefine.XmlSettings.GetValByNode("Ftp", "ftpUserID"), CDefine.XmlSettings.GetValByNode("Ftp", "ftpPassword"));
 
                 FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
 
@@ -209,20 +209,18 @@ namespace External.Internet
             try    
             {
 
-                string sURL = "ftp://" + ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpServerIP") + "/" + fileName;
+                string sURL = "ftp://" + CDefine.XmlSettings.GetValByNode("Ftp", "ftpServerIP") + "/" + fileName;
 
 
-                FtpWebRequest ftp = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpServerIP") + "/" + fileName));
-                ftp.Credentials = new NetworkCredential(((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpUserID"),
-                    ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpPassword"));
+                FtpWebRequest ftp = (FtpWebRequest)FtpWebRequest.Create(new Uri(sURL));
+                ftp.Credentials = new NetworkCredential(CDefine.XmlSettings.GetValByNode("Ftp", "ftpUserID"),
+                    CDefine.XmlSettings.GetValByNode("Ftp", "ftpPassword"));
                 ftp.KeepAlive = false;
                 ftp.Method = WebRequestMethods.Ftp.DeleteFile;
 
                 string result = string.Empty;
 
                 FtpWebResponse response = (FtpWebResponse)ftp.GetResponse();
-
-                long size = response.ContentLength;
 
                 using (Stream datastream = response.GetResponseStream())
                 using (StreamReader sr = new StreamReader(datastream))
@@ -255,15 +253,14 @@ namespace External.Internet
         /// <returns></returns>
         public string[] GetFileList(string folder)
         {
-            string[] downloadFiles;
             StringBuilder result = new StringBuilder();
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpServerIP") + "/" + folder +"/"));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + CDefine.XmlSettings.GetValByNode("Ftp", "ftpServerIP") + "/" + folder +"/"));
                 reqFTP.UseBinary = true;
-                reqFTP.Credentials = new NetworkCredential(((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpUserID"),
-                    ((CXML)(CDefine.XmlSettings)).GetValByNode("Ftp", "ftpPassword"));
+                reqFTP.Credentials = new NetworkCredential(CDefine.XmlSettings.GetValByNode("Ftp", "ftpUserID"),
+                    CDefine.XmlSettings.GetValByNode("Ftp", "ftpPassword"));
                 reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
                 WebResponse response = reqFTP.GetResponse();
                 StreamReader reader = new StreamReader(response.GetResponseStream());
@@ -290,8 +287,7 @@ namespace External.Internet
                 {
                     MessageBox.Show(ex.Message);
                 }
-                downloadFiles = null;
-                return downloadFiles;
+                return null;
             }
         }
 

@@ -67,7 +67,7 @@ namespace External.Internet
 				Stream objResponseStream = objResponse.GetResponseStream();
 				StreamReader objStreamReader = new StreamReader(objResponseStream);
 				String strResult;
-				strResult = objStreamReader.ReadToEnd().ToString();
+				strResult = objStreamReader.ReadToEnd();
 				objResponse.Close();
 				return strResult;
 			}
@@ -104,9 +104,9 @@ namespace External.Internet
         /// <returns>the HTML response from the web server.</returns>
         public string start_get(string strPage, string strVars)
         {
-            HttpWebRequest objWebRequestPost = (HttpWebRequest)HttpWebRequest.Create(string.Format("{0}{1}" ,strPage , strVars));
-            objWebRequestPost.Method = "GET";
-            HttpWebResponse objResponse = (HttpWebResponse)objWebRequestPost.GetResponse();
+            HttpWebRequest objWebRequestGet = (HttpWebRequest)HttpWebRequest.Create(string.Format("{0}{1}" ,strPage , strVars));
+            objWebRequestGet.Method = "GET";
+            HttpWebResponse objResponse = (HttpWebResponse)objWebRequestGet.GetResponse();
             Stream objResponseStream = objResponse.GetResponseStream();
             StreamReader objStreamReader = new StreamReader(objResponseStream);
             

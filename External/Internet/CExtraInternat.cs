@@ -15,15 +15,14 @@ namespace External.Internet
 
 
 
-				/// <summary>
-				/// Gets the Local IP
-				/// </summary>
-				/// <returns></returns>
 				public class CExtraInternat
 				{
+                    /// <summary>
+                    /// Gets the Local IP
+                    /// </summary>
+                    /// <returns></returns>
                     public static string GetLocalIp()
                     {
-                        WebClient client = new WebClient();
                         string hostName = Dns.GetHostName();
                         IPAddress ipadd = Dns.GetHostEntry(hostName).AddressList[0];
                         return ipadd.ToString();
@@ -79,10 +78,10 @@ namespace External.Internet
                             Stream stream = resp.GetResponseStream();
                             Encoding enc = System.Text.Encoding.GetEncoding("utf-8"); 
                             StreamReader sr = new StreamReader(stream, enc);
-                            string IPAddress = sr.ReadToEnd();
+                            string sResult = sr.ReadToEnd();
                             sr.Close();
                             resp.Close();
-                            return IPAddress;
+                            return sResult;
                         }
                         catch (Exception exc)
                         {

@@ -11,14 +11,14 @@ namespace External.Internet
         private string sEmailUserName;
         private string sEmailPass;
         private string sEmailSmtpClient;
-        private int sEmailPort;
+        private int iEmailPort;
 
         public CGmailSendMail()
         {
-            sEmailUserName = ((CXML)(CDefine.XmlSettings)).GetValByNode("Gmail", "UserName");
-            sEmailPass = ((CXML)(CDefine.XmlSettings)).GetValByNode("Gmail", "Pass");
-            sEmailSmtpClient = ((CXML)(CDefine.XmlSettings)).GetValByNode("Gmail", "SmtpClient");
-            sEmailPort = int.Parse(((CXML)(CDefine.XmlSettings)).GetValByNode("Gmail", "Port"));
+            sEmailUserName = CDefine.XmlSettings.GetValByNode("Gmail", "UserName");
+            sEmailPass = CDefine.XmlSettings.GetValByNode("Gmail", "Pass");
+            sEmailSmtpClient = CDefine.XmlSettings.GetValByNode("Gmail", "SmtpClient");
+            iEmailPort = int.Parse(CDefine.XmlSettings.GetValByNode("Gmail", "Port"));
         }
 
         public string SendEmail(string subject, string body, bool bIsBodyHtml)
@@ -34,12 +34,12 @@ namespace External.Internet
         public string SendEmail(string from, string to, string subject, string body , bool bIsBodyHtml)
         {
             return SendEmail(from, to, subject, body,
-            sEmailUserName, sEmailPass, sEmailSmtpClient, sEmailPort, bIsBodyHtml);
+            sEmailUserName, sEmailPass, sEmailSmtpClient, iEmailPort, bIsBodyHtml);
         }
 
 
         public string SendEmail(string from, string to, string subject, string body, 
-            string sEmailUserName, string sEmailPass, string sEmailSmtpClient, int sEmailPort , bool bIsBodyHtml)
+            string sEmailUserName, string sEmailPass, string sEmailSmtpClient, int iEmailPort , bool bIsBodyHtml)
         {
             try
             {
@@ -47,7 +47,7 @@ namespace External.Internet
                 M.IsBodyHtml = bIsBodyHtml;
                 NetworkCredential SMTPUserInfo = new NetworkCredential(sEmailUserName, sEmailPass);
 
-                SmtpClient Client = new SmtpClient(sEmailSmtpClient, sEmailPort);
+                SmtpClient Client = new SmtpClient(sEmailSmtpClient, iEmailPort);
                 Client.EnableSsl = true;
                 Client.UseDefaultCredentials = false;
                 Client.Credentials = SMTPUserInfo;
