@@ -26,7 +26,7 @@ namespace External
         public void ChangeRes()
         {
             // Builds a CResolution from the width and height captured in the constructor.
-            CResolution resolution = new CResolution(this.OldWidth, this.OldHeight);
+            new CResolution(this.OldWidth, this.OldHeight);
         }
 
         /// <summary>
@@ -37,27 +37,27 @@ namespace External
         {
             // Sets bGoodResolution for a screen of at least 1024 by 768; nothing here resets it to
             // false.
-            if ((this.OldHeight >= 0x300) && (this.OldWidth >= 0x400))
+            if ((this.OldHeight >= 768) && (this.OldWidth >= 1024))
             {
                 CDefine.bGoodResolution = true;
             }
             // A screen of exactly 1024 by 768 returns here without reading the setting.
-            if ((this.OldHeight == 0x300) && (this.OldWidth == 0x400))
+            if ((this.OldHeight == 768) && (this.OldWidth == 1024))
             {
                 return false;
             }
-            string str = CDefine.XmlUserSettings.GetValByNode("UserSettings", "ChengeRes");
+            string sChangeRes = CDefine.XmlUserSettings.GetValByNode("UserSettings", "ChengeRes");
             // A value that matches neither case falls through to return false.
-            switch (str)
+            switch (sChangeRes)
             {
                 case "AskMe":
                     string sMessage = "רזולוצית המסך המומלצת הינה 1024*768" + Environment.NewLine + "להפעלת רזולוציה מומלצת לחץ : אישור";
                     if (Form_MsgBox.ShowYesNo(sMessage, "שינוי רזולוצית מסך").Equals(DialogResult.Yes))
                     {
-                        new CResolution(0x400, 0x300);
+                        new CResolution(1024, 768);
                         return false;
                     }
-                    if ((this.OldHeight < 0x300) || (this.OldWidth < 0x400))
+                    if ((this.OldHeight < 768) || (this.OldWidth < 1024))
                     {
                         Form_MsgBox.ShowOk("לא ניתן להפעיל את הלומדה ללא שינוי רזולציה", "שינוי רזולוצית מסך");
                         return true;
@@ -65,7 +65,7 @@ namespace External
                     break;
 
                 case "ChangeAlwayes":
-                    new CResolution(0x400, 0x300);
+                    new CResolution(1024, 768);
                     break;
             }
             return false;

@@ -27,15 +27,15 @@ namespace External
 
         public static eVol GetVolState()
         {
-            string sPeech = CDefine.XmlUserSettings.GetValByNode("UserSettings", "Volume");
-            return (eVol)Enum.Parse(typeof(eVol), sPeech);
+            string sVol = CDefine.XmlUserSettings.GetValByNode("UserSettings", "Volume");
+            return (eVol)Enum.Parse(typeof(eVol), sVol);
 
         }
 
         public static eTone GetTone()
         {
-            string sPeech = CDefine.XmlUserSettings.GetValByNode("UserSettings", "Tone");
-            return (eTone)Enum.Parse(typeof(eTone), sPeech);
+            string sTone = CDefine.XmlUserSettings.GetValByNode("UserSettings", "Tone");
+            return (eTone)Enum.Parse(typeof(eTone), sTone);
 
         }
 

@@ -87,8 +87,8 @@ namespace External.LocalMachine
                 // name, and any member other than On and Off counts as true.
                 if (bSendErr.HasValue.Equals(false))
                 {
-                    string str = XmlUserSettings.GetValByNode("UserSettings", "SendAutoErrors");
-                    switch (((eSendErr) Enum.Parse(typeof(eSendErr), str)))
+                    string sSendErr = XmlUserSettings.GetValByNode("UserSettings", "SendAutoErrors");
+                    switch ((eSendErr) Enum.Parse(typeof(eSendErr), sSendErr))
                     {
                         case eSendErr.On:
                             bSendErr = true;

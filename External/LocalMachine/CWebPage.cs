@@ -7,14 +7,14 @@ namespace External.LocalMachine
 
     public abstract class CWebPage
     {
-        private static string GetUriValByNode(string p_1, string p_2)
+        private static string GetUriValByNode(string sSite, string sUri)
         {
-            // Concatenates the MasterUri under Internet and p_1 with the value found under
-            // Internet, p_1, Uri and p_2, adding no separator; MasterUri "base/" and Uri "page"
+            // Concatenates the MasterUri under Internet and sSite with the value found under
+            // Internet, sSite, Uri and sUri, adding no separator; MasterUri "base/" and Uri "page"
             // give "base/page".
-            string valByNode = CDefine.XmlEnglishSettings.GetValByNode(CDefine.XmlEnglishSettings.xmlDoc.DocumentElement, "Internet", p_1, "MasterUri");
-            string str2 = CDefine.XmlEnglishSettings.GetValByNode(CDefine.XmlEnglishSettings.xmlDoc.DocumentElement, "Internet", p_1, "Uri", p_2);
-            return (valByNode + str2);
+            string sMasterUri = CDefine.XmlEnglishSettings.GetValByNode(CDefine.XmlEnglishSettings.xmlDoc.DocumentElement, "Internet", sSite, "MasterUri");
+            string sPage = CDefine.XmlEnglishSettings.GetValByNode(CDefine.XmlEnglishSettings.xmlDoc.DocumentElement, "Internet", sSite, "Uri", sUri);
+            return (sMasterUri + sPage);
         }
 
         public static string GetUtilePage(string sUri)
