@@ -2,7 +2,7 @@
  * Builds a bordered, centred HTML table row by row and keeps each row's cells in alTable. The same
  * data can then be given back as HTML, XML, plain text or a comma list, or looked up by header and
  * row. The first row added becomes the header, because CellBegin and CellEnd swap td for th until
- * AddRow clears bFirsLine. Every print writes the HTML to one shared file under the data path and
+ * AddRow clears bFirstLine. Every print writes the HTML to one shared file under the data path and
  * hands that path to CComputer.PrintMyPage, so each print overwrites the last file.
  */
 namespace External.Utile
@@ -30,7 +30,7 @@ namespace External.Utile
         private string sCellBegin = "<td nowrap><p align=\"center\">";
         private string sCellEnd = "</td>";
         private string sTable = string.Empty;
-        private bool bFirsLine = true;
+        private bool bFirstLine = true;
         private StringCollection sLine;
         /// <summary>
         /// Being static, this is computed once from CDefine.sDataPath when the type is first used.
@@ -44,19 +44,19 @@ namespace External.Utile
 
         public void AddRow(params string[] sRow)
         {
-            // The cell tags are read before bFirsLine is cleared below, so the first call produces
+            // The cell tags are read before bFirstLine is cleared below, so the first call produces
             // cells such as <th nowrap><p align="center">.
             this.sTable = this.sTable + this.sRowBegin;
-            foreach (string str in sRow)
+            foreach (string sCell in sRow)
             {
-                this.sTable = this.sTable + this.CellBegin + str + this.CellEnd;
+                this.sTable = this.sTable + this.CellBegin + sCell + this.CellEnd;
             }
             this.sTable = this.sTable + this.sRowEnd;
-            this.bFirsLine = false;
+            this.bFirstLine = false;
             this.sLine = new StringCollection();
-            foreach (string str2 in sRow)
+            foreach (string sCell in sRow)
             {
-                this.sLine.Add(str2);
+                this.sLine.Add(sCell);
             }
             this.alTable.Add(this.sLine);
         }
@@ -71,26 +71,26 @@ namespace External.Utile
         public string GetXmlTable()
         {
             _CXML xml = new _CXML("key.xml");
-            foreach (StringCollection col in this.alTable)
+            foreach (StringCollection row in this.alTable)
             {
                 // Every stored row, the header included, is passed with column 1 (spaces made
                 // underscores) as the id and column 0 as the value, so each row needs at least two
                 // cells.
-                xml.ChangedNodeById(col[1].Replace(" ", "_"), col[0], true);
+                xml.ChangedNodeById(row[1].Replace(" ", "_"), row[0], true);
             }
             return xml.XmlDoc.InnerXml;
         }
 
         internal string GetTableDB()
         {
-            string str = "";
+            string sList = "";
             // Starts at 1 to skip the header and joins column 0 of the data rows; rows for cat and
             // dog give "cat,dog,", and Trim drops the final comma.
             for (int i = 1; i < this.alTable.Count; i++)
             {
-                str = str + ((StringCollection) this.alTable[i])[0] + ",";
+                sList = sList + ((StringCollection) this.alTable[i])[0] + ",";
             }
-            return str.Trim(new char[] { ',' });
+            return sList.Trim(new char[] { ',' });
         }
 
         public static string GetTable(ListView listView)
@@ -110,9 +110,9 @@ namespace External.Utile
             {
                 sRow = new string[length];
                 index = 0;
-                foreach (ListViewItem.ListViewSubItem item2 in item.SubItems)
+                foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
                 {
-                    sRow[index++] = item2.Text;
+                    sRow[index++] = subItem.Text;
                 }
                 table.AddRow(sRow);
             }
@@ -132,13 +132,13 @@ namespace External.Utile
 
         public string GetTextTable()
         {
-            string str = string.Empty;
-            foreach (StringCollection col in this.alTable)
+            string sText = string.Empty;
+            foreach (StringCollection row in this.alTable)
             {
                 // Each line is column 1 with underscores, a colon and tab, then column 0.
-                str = str + ((col[1].Replace(" ", "_") + " :\t") + col[0]) + Environment.NewLine;
+                sText = sText + ((row[1].Replace(" ", "_") + " :\t") + row[0]) + Environment.NewLine;
             }
-            return str;
+            return sText;
         }
 
         public string GetVal(string sRow, string sCol)
@@ -146,37 +146,37 @@ namespace External.Utile
             // Both indexes start at -1 to mean not found, and when several header cells or data
             // rows match, the last one wins; alTable[0] is read unconditionally, so the header row
             // must exist.
-            int num = -1;
-            int num2 = -1;
-            StringCollection col = (StringCollection) this.alTable[0];
-            for (int i = 0; i < col.Count; i++)
+            int iCol = -1;
+            int iRow = -1;
+            StringCollection header = (StringCollection) this.alTable[0];
+            for (int i = 0; i < header.Count; i++)
             {
-                if (col[i].Equals(sCol))
+                if (header[i].Equals(sCol))
                 {
-                    num = i;
+                    iCol = i;
                 }
             }
-            if (num < 0)
+            if (iCol < 0)
             {
                 return "";
             }
             for (int j = 1; j < this.alTable.Count; j++)
             {
-                StringCollection col2 = (StringCollection) this.alTable[j];
+                StringCollection row = (StringCollection) this.alTable[j];
                 // sRow may match any cell of a data row, not only the first.
-                for (int k = 0; k < col2.Count; k++)
+                for (int k = 0; k < row.Count; k++)
                 {
-                    if (col2[k].Equals(sRow))
+                    if (row[k].Equals(sRow))
                     {
-                        num2 = j;
+                        iRow = j;
                     }
                 }
             }
-            if (num2 < 0)
+            if (iRow < 0)
             {
                 return "";
             }
-            return ((StringCollection) this.alTable[num2])[num];
+            return ((StringCollection) this.alTable[iRow])[iCol];
         }
 
         public void PrintTable()
@@ -214,7 +214,7 @@ namespace External.Utile
         {
             get
             {
-                if (this.bFirsLine)
+                if (this.bFirstLine)
                 {
                     return this.sCellBegin.Replace("td", "th");
                 }
@@ -226,7 +226,7 @@ namespace External.Utile
         {
             get
             {
-                if (this.bFirsLine)
+                if (this.bFirstLine)
                 {
                     return this.sCellEnd.Replace("td", "th");
                 }
