@@ -19,7 +19,7 @@ namespace External.LocalMachine
 
         public static string RunCommand(string command, string Arguments, bool bWaitForExit)
         {
-            string str = string.Empty;
+            string sOutput = string.Empty;
             try
             {
                 Process process = new Process
@@ -38,11 +38,11 @@ namespace External.LocalMachine
                     // Without waiting, the empty string comes back at once; the redirected output
                     // is still read, and dropped, so a child that fills the pipe is not blocked.
                     process.BeginOutputReadLine();
-                    return str;
+                    return sOutput;
                 }
                 // Output is read to the end before WaitForExit, so a child that fills the pipe
                 // cannot leave both processes blocked.
-                str = process.StandardOutput.ReadToEnd();
+                sOutput = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
             }
             catch (Exception)
@@ -51,7 +51,7 @@ namespace External.LocalMachine
                 // returns whatever was read so far, normally the empty string.
                 MessageBox.Show(" ERROR  674557 !");
             }
-            return str;
+            return sOutput;
         }
     }
 }
